@@ -19,9 +19,9 @@ namespace SoftPosNoRel
         internal Label PosSerial_lbl;
         private TextBox posserialTxt;
         private TextBox organizationNameTxt;
-        private CheckBox Ccardchk;
-        private CheckBox InvitationCodeChk;
-        private CheckBox AutoInvChk;
+        internal CheckBox Ccardchk;
+        internal CheckBox InvitationCodeChk;
+        internal CheckBox AutoInvChk;
 
         public SettingForm()
         {

@@ -12,7 +12,7 @@ namespace SoftPosNoRel
         internal PictureBox PictureBox1;
         internal Button OkBtn;
         internal TextBox msgTxt;
-        private Label CaptionLbl;
+        internal Label CaptionLbl;
 
         public ShowMsg(string caption, string msg)
         {
