@@ -22,8 +22,23 @@ namespace SoftPosNoRel
         internal MaskedTextBox CardMaskTxt;
         internal Label InvitationCode_lbl;
         internal TextBox InvitationCode_txt;
+        internal Label Mobile_lbl;
+        internal TextBox MobileTxt;
+        internal Label FirstName_lbl;
+        internal TextBox FirstNameTxt;
+        internal Label LastName_lbl;
+        internal TextBox LastNameTxt;
+        internal Label BirthDate_lbl;
+        internal TextBox BirthDateTxt;
+        internal Label Sex_lbl;
+        internal ComboBox SexCmb;
+        internal Button Search_btn;
+        internal Button SaveCustomer_btn;
+        internal Button Clear_btn;
         internal Label InvoiceNo_lbl;
         internal TextBox InvoiceNo_txt;
+        // The id of the person found or registered; empty while none is.
+        internal string personId = "";
 
         public SoftPosForm()
         {
@@ -38,6 +53,80 @@ namespace SoftPosNoRel
             OfflineTimer.Interval = PublicVariable.TimerOfflineMin * 60000;
             OfflineTimer.Tick += new TimerClasses().OnTimedOfflineinvoice;
             OfflineTimer.Start();
+        }
+
+        private void Search_btn_Click(object sender, EventArgs e)
+        {
+            bool byCard = CardMaskTxt.Text.Trim() != "";
+            string ret = byCard
+                ? new Customers().LoadCustomerData(CardMaskTxt.Text.Trim())
+                : new Customers().LoadCustomerDataWithMobileNo(MobileTxt.Text.Trim());
+            if (!ret.StartsWith("0■"))
+            {
+                new General().ResultFunc(ret);
+                return;
+            }
+            // personId■first name■last name■mobile (by card) or card (by mobile)■card password■
+            // invitation code■sex■birth date
+            string[] fields = ret.Split('■');
+            personId = fields[1];
+            FirstNameTxt.Text = fields[2];
+            LastNameTxt.Text = fields[3];
+            if (byCard)
+                MobileTxt.Text = fields[4];
+            else
+                CardMaskTxt.Text = fields[4];
+            InvitationCode_txt.Text = fields[6];
+            SexCmb.SelectedIndex = fields[7] == "1" ? 1 : 0;
+            BirthDateTxt.Text = fields[8];
+        }
+
+        private void SaveCustomer_btn_Click(object sender, EventArgs e)
+        {
+            General objG = new General();
+            string card = CardMaskTxt.Text.Trim();
+            string mobile = MobileTxt.Text.Trim();
+            string sex = SexCmb.SelectedIndex == 1 ? "1" : "0";
+            bool offline = objG.IsTimeoutServer();
+            if (personId != "")
+            {
+                if (offline)
+                    new OfflineClass().AddOfflineUpdateCustomer(personId, card, mobile, FirstNameTxt.Text, LastNameTxt.Text,
+                        BirthDateTxt.Text, sex, InvitationCode_txt.Text);
+                else
+                    objG.ResultFunc(new Customers().UpdatePersonPublicAttr(personId, card, mobile, FirstNameTxt.Text,
+                        LastNameTxt.Text, BirthDateTxt.Text, sex, InvitationCode_txt.Text));
+                return;
+            }
+            if (offline)
+            {
+                new OfflineClass().AddOfflineCustomer(card, mobile, FirstNameTxt.Text, LastNameTxt.Text, BirthDateTxt.Text,
+                    sex, InvitationCode_txt.Text);
+                return;
+            }
+            string duplicate = new Customers().HaveCCardOnMobile(mobile);
+            if (duplicate != null)
+            {
+                objG.ShowMsgFunc("توجه", duplicate);
+                return;
+            }
+            string ret = new Customers().AssignCcardWithPersonPropertyWithUserCcardPass(card, mobile, FirstNameTxt.Text,
+                LastNameTxt.Text, BirthDateTxt.Text, sex, InvitationCode_txt.Text);
+            objG.ResultFunc(ret);
+            if (ret.StartsWith("0■"))
+                personId = ret.Split('■')[1];
+        }
+
+        private void Clear_btn_Click(object sender, EventArgs e)
+        {
+            personId = "";
+            CardMaskTxt.Text = "";
+            MobileTxt.Text = "";
+            FirstNameTxt.Text = "";
+            LastNameTxt.Text = "";
+            BirthDateTxt.Text = "";
+            SexCmb.SelectedIndex = -1;
+            InvitationCode_txt.Text = "";
         }
 
         private void Setting_btn_Click(object sender, EventArgs e)
@@ -72,6 +161,19 @@ namespace SoftPosNoRel
             this.CardMaskTxt = new MaskedTextBox();
             this.InvitationCode_lbl = new Label();
             this.InvitationCode_txt = new TextBox();
+            this.Mobile_lbl = new Label();
+            this.MobileTxt = new TextBox();
+            this.FirstName_lbl = new Label();
+            this.FirstNameTxt = new TextBox();
+            this.LastName_lbl = new Label();
+            this.LastNameTxt = new TextBox();
+            this.BirthDate_lbl = new Label();
+            this.BirthDateTxt = new TextBox();
+            this.Sex_lbl = new Label();
+            this.SexCmb = new ComboBox();
+            this.Search_btn = new Button();
+            this.SaveCustomer_btn = new Button();
+            this.Clear_btn = new Button();
             this.InvoiceNo_lbl = new Label();
             this.InvoiceNo_txt = new TextBox();
             this.panel1.SuspendLayout();
@@ -84,6 +186,19 @@ namespace SoftPosNoRel
             this.panel1.BorderStyle = BorderStyle.FixedSingle;
             this.panel1.Controls.Add(this.InvoiceNo_txt);
             this.panel1.Controls.Add(this.InvoiceNo_lbl);
+            this.panel1.Controls.Add(this.Clear_btn);
+            this.panel1.Controls.Add(this.SaveCustomer_btn);
+            this.panel1.Controls.Add(this.Search_btn);
+            this.panel1.Controls.Add(this.SexCmb);
+            this.panel1.Controls.Add(this.Sex_lbl);
+            this.panel1.Controls.Add(this.BirthDateTxt);
+            this.panel1.Controls.Add(this.BirthDate_lbl);
+            this.panel1.Controls.Add(this.LastNameTxt);
+            this.panel1.Controls.Add(this.LastName_lbl);
+            this.panel1.Controls.Add(this.FirstNameTxt);
+            this.panel1.Controls.Add(this.FirstName_lbl);
+            this.panel1.Controls.Add(this.MobileTxt);
+            this.panel1.Controls.Add(this.Mobile_lbl);
             this.panel1.Controls.Add(this.InvitationCode_txt);
             this.panel1.Controls.Add(this.InvitationCode_lbl);
             this.panel1.Controls.Add(this.CardMaskTxt);
@@ -163,6 +278,132 @@ namespace SoftPosNoRel
             this.CardMaskTxt.Name = "CardMaskTxt";
             this.CardMaskTxt.Size = new System.Drawing.Size(170, 30);
             this.CardMaskTxt.TabIndex = 1;
+            // 
+            // Mobile_lbl
+            // 
+            this.Mobile_lbl.AutoSize = true;
+            this.Mobile_lbl.Font = new System.Drawing.Font("B Nazanin", 12F, System.Drawing.FontStyle.Bold);
+            this.Mobile_lbl.ForeColor = System.Drawing.SystemColors.ControlDarkDark;
+            this.Mobile_lbl.Location = new System.Drawing.Point(610, 95);
+            this.Mobile_lbl.Name = "Mobile_lbl";
+            this.Mobile_lbl.Text = "موبایل:";
+            // 
+            // MobileTxt
+            // 
+            this.MobileTxt.Font = new System.Drawing.Font("B Nazanin", 12F);
+            this.MobileTxt.Location = new System.Drawing.Point(430, 92);
+            this.MobileTxt.Name = "MobileTxt";
+            this.MobileTxt.Size = new System.Drawing.Size(170, 30);
+            this.MobileTxt.TabIndex = 2;
+            // 
+            // FirstName_lbl
+            // 
+            this.FirstName_lbl.AutoSize = true;
+            this.FirstName_lbl.Font = new System.Drawing.Font("B Nazanin", 12F, System.Drawing.FontStyle.Bold);
+            this.FirstName_lbl.ForeColor = System.Drawing.SystemColors.ControlDarkDark;
+            this.FirstName_lbl.Location = new System.Drawing.Point(610, 130);
+            this.FirstName_lbl.Name = "FirstName_lbl";
+            this.FirstName_lbl.Text = "نام:";
+            // 
+            // FirstNameTxt
+            // 
+            this.FirstNameTxt.Font = new System.Drawing.Font("B Nazanin", 12F);
+            this.FirstNameTxt.Location = new System.Drawing.Point(430, 127);
+            this.FirstNameTxt.Name = "FirstNameTxt";
+            this.FirstNameTxt.Size = new System.Drawing.Size(170, 30);
+            this.FirstNameTxt.TabIndex = 3;
+            // 
+            // LastName_lbl
+            // 
+            this.LastName_lbl.AutoSize = true;
+            this.LastName_lbl.Font = new System.Drawing.Font("B Nazanin", 12F, System.Drawing.FontStyle.Bold);
+            this.LastName_lbl.ForeColor = System.Drawing.SystemColors.ControlDarkDark;
+            this.LastName_lbl.Location = new System.Drawing.Point(610, 165);
+            this.LastName_lbl.Name = "LastName_lbl";
+            this.LastName_lbl.Text = "نام خانوادگی:";
+            // 
+            // LastNameTxt
+            // 
+            this.LastNameTxt.Font = new System.Drawing.Font("B Nazanin", 12F);
+            this.LastNameTxt.Location = new System.Drawing.Point(430, 162);
+            this.LastNameTxt.Name = "LastNameTxt";
+            this.LastNameTxt.Size = new System.Drawing.Size(170, 30);
+            this.LastNameTxt.TabIndex = 4;
+            // 
+            // BirthDate_lbl
+            // 
+            this.BirthDate_lbl.AutoSize = true;
+            this.BirthDate_lbl.Font = new System.Drawing.Font("B Nazanin", 12F, System.Drawing.FontStyle.Bold);
+            this.BirthDate_lbl.ForeColor = System.Drawing.SystemColors.ControlDarkDark;
+            this.BirthDate_lbl.Location = new System.Drawing.Point(610, 200);
+            this.BirthDate_lbl.Name = "BirthDate_lbl";
+            this.BirthDate_lbl.Text = "تاریخ تولد:";
+            // 
+            // BirthDateTxt
+            // 
+            this.BirthDateTxt.Font = new System.Drawing.Font("B Nazanin", 12F);
+            this.BirthDateTxt.Location = new System.Drawing.Point(430, 197);
+            this.BirthDateTxt.Name = "BirthDateTxt";
+            this.BirthDateTxt.Size = new System.Drawing.Size(170, 30);
+            this.BirthDateTxt.TabIndex = 5;
+            // 
+            // Sex_lbl
+            // 
+            this.Sex_lbl.AutoSize = true;
+            this.Sex_lbl.Font = new System.Drawing.Font("B Nazanin", 12F, System.Drawing.FontStyle.Bold);
+            this.Sex_lbl.ForeColor = System.Drawing.SystemColors.ControlDarkDark;
+            this.Sex_lbl.Location = new System.Drawing.Point(610, 235);
+            this.Sex_lbl.Name = "Sex_lbl";
+            this.Sex_lbl.Text = "جنسیت:";
+            // 
+            // SexCmb
+            // 
+            this.SexCmb.Font = new System.Drawing.Font("B Nazanin", 12F);
+            this.SexCmb.Location = new System.Drawing.Point(430, 232);
+            this.SexCmb.Name = "SexCmb";
+            this.SexCmb.Size = new System.Drawing.Size(170, 30);
+            this.SexCmb.TabIndex = 6;
+            this.SexCmb.DropDownStyle = ComboBoxStyle.DropDownList;
+            this.SexCmb.Items.AddRange(new object[] { "زن", "مرد" });
+            // 
+            // Search_btn
+            // 
+            this.Search_btn.BackColor = System.Drawing.Color.White;
+            this.Search_btn.BackgroundImage = Properties.Resources.search;
+            this.Search_btn.BackgroundImageLayout = ImageLayout.Center;
+            this.Search_btn.FlatStyle = FlatStyle.Flat;
+            this.Search_btn.Location = new System.Drawing.Point(555, 310);
+            this.Search_btn.Name = "Search_btn";
+            this.Search_btn.Size = new System.Drawing.Size(45, 45);
+            this.Search_btn.TabIndex = 8;
+            this.Search_btn.UseVisualStyleBackColor = false;
+            this.Search_btn.Click += new EventHandler(this.Search_btn_Click);
+            // 
+            // SaveCustomer_btn
+            // 
+            this.SaveCustomer_btn.BackColor = System.Drawing.Color.White;
+            this.SaveCustomer_btn.BackgroundImage = Properties.Resources.Profile;
+            this.SaveCustomer_btn.BackgroundImageLayout = ImageLayout.Center;
+            this.SaveCustomer_btn.FlatStyle = FlatStyle.Flat;
+            this.SaveCustomer_btn.Location = new System.Drawing.Point(505, 310);
+            this.SaveCustomer_btn.Name = "SaveCustomer_btn";
+            this.SaveCustomer_btn.Size = new System.Drawing.Size(45, 45);
+            this.SaveCustomer_btn.TabIndex = 9;
+            this.SaveCustomer_btn.UseVisualStyleBackColor = false;
+            this.SaveCustomer_btn.Click += new EventHandler(this.SaveCustomer_btn_Click);
+            // 
+            // Clear_btn
+            // 
+            this.Clear_btn.BackColor = System.Drawing.Color.White;
+            this.Clear_btn.BackgroundImage = Properties.Resources.clear_history_icon24;
+            this.Clear_btn.BackgroundImageLayout = ImageLayout.Center;
+            this.Clear_btn.FlatStyle = FlatStyle.Flat;
+            this.Clear_btn.Location = new System.Drawing.Point(455, 310);
+            this.Clear_btn.Name = "Clear_btn";
+            this.Clear_btn.Size = new System.Drawing.Size(45, 45);
+            this.Clear_btn.TabIndex = 10;
+            this.Clear_btn.UseVisualStyleBackColor = false;
+            this.Clear_btn.Click += new EventHandler(this.Clear_btn_Click);
             // 
             // InvitationCode_lbl
             // 

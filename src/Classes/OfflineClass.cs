@@ -121,7 +121,7 @@ namespace SoftPosNoRel.Classes
                 var customerjson = _gn.customerUpdateJson(personId, ccard, mobile, firstName, lastName, birthDate, sex, refInvitationCode, false);
 
                 var saveJson = new ReadWriteXml().ReadXmlFileForWrite(PublicVariable.offlinefile);
-                // Stored under <CustCh>, a tag the timer does not currently resend.
+                // Stored under <CustCh>, which the timer resends after the <Cust> entries.
                 saveJson += "<CustCh>" + RemoveSpace(customerjson) + "</CustCh></R>";
                 new ReadWriteXml().WriteXmlFile(PublicVariable.offlinefile, saveJson);
 

@@ -22,9 +22,10 @@ namespace SoftPosNoRel.Classes
                 myTimer.Enabled = false;
                 if (!new General().IsTimeoutServer())
                 {
-                    // Customers go first, then credit payments, then invoices of type "1000", so
-                    // later entries can rely on those before them.
+                    // Customers and their updates go first, then credit payments, then invoices of
+                    // type "1000", so later entries can rely on those before them.
                     CallRestOffline("Cust", "");
+                    CallRestOffline("CustCh", "");
                     CallRestOffline("CC", "");
                     CallRestOffline("F", "1000");
                 }
