@@ -134,7 +134,7 @@ namespace SoftPosNoRel
             EnableDisableAutoInv();
         }
 
-        private void EnableDisableAutoInv()
+        internal void EnableDisableAutoInv()
         {
             var f = Application.OpenForms["SoftPosForm"];
             if (AutoInvChk.Checked)

@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using System.Windows.Forms;
 using SoftPosNoRel.Classes;
 
@@ -37,6 +38,22 @@ namespace SoftPosNoRel
         internal Button Clear_btn;
         internal Label InvoiceNo_lbl;
         internal TextBox InvoiceNo_txt;
+        internal Label Amount_lbl;
+        internal TextBox AmountTxt;
+        internal DataGridView CreditGrid;
+        internal Label GiftCard_lbl;
+        internal TextBox GiftCardTxt;
+        internal Button GiftBalance_btn;
+        internal Button GiftPay_btn;
+        internal Label ReferenceInvoice_lbl;
+        internal TextBox ReferenceInvoiceTxt;
+        internal Label Branch_lbl;
+        internal ComboBox BranchCmb;
+        internal Button SaveInvoice_btn;
+        internal Button Return_btn;
+        // The customer's reward credit rows and the gift card's rows, whichever the grid shows.
+        internal DataTable creditTable;
+        internal DataTable giftTable;
         // The id of the person found or registered; empty while none is.
         internal string personId = "";
 
@@ -53,6 +70,10 @@ namespace SoftPosNoRel
             OfflineTimer.Interval = PublicVariable.TimerOfflineMin * 60000;
             OfflineTimer.Tick += new TimerClasses().OnTimedOfflineinvoice;
             OfflineTimer.Start();
+            BranchCmb.DisplayMember = "name";
+            BranchCmb.ValueMember = "organizationId";
+            BranchCmb.DataSource = new General().FindOrganizationChild();
+            BranchCmb.SelectedValue = PublicVariable.Branchid;
         }
 
         private void Search_btn_Click(object sender, EventArgs e)
@@ -79,6 +100,76 @@ namespace SoftPosNoRel
             InvitationCode_txt.Text = fields[6];
             SexCmb.SelectedIndex = fields[7] == "1" ? 1 : 0;
             BirthDateTxt.Text = fields[8];
+
+            string credit;
+            DataSet ds = new Customers().LoadCustomerCredit(CardMaskTxt.Text.Trim(), personId, out credit);
+            CreditGrid.DataSource = creditTable = ds == null ? null : ds.Tables[0];
+            // "-2" is no credit at all, which leaves the grid empty.
+            if (credit.StartsWith("-1"))
+                new General().ResultFunc(credit);
+        }
+
+        private void SaveInvoice_btn_Click(object sender, EventArgs e)
+        {
+            General objG = new General();
+            string ret = new Credit().SaveInvoiceAndCredit(Edited(creditTable), InvoiceNo_txt.Text, AmountTxt.Text,
+                objG.GetPersianDate(), objG.GetTime(), personId, UsedAmount(creditTable), CardMaskTxt.Text.Trim());
+            objG.ResultFunc(ret);
+            if (!ret.StartsWith("0"))
+                return;
+            AmountTxt.Text = "";
+            CreditGrid.DataSource = creditTable = null;
+            // Gives a new number with auto numbering on, else empties the field.
+            settingForm.EnableDisableAutoInv();
+        }
+
+        private void GiftBalance_btn_Click(object sender, EventArgs e)
+        {
+            string ret;
+            DataSet ds = new Customers().LoadGiftCreditBalance(GiftCardTxt.Text.Trim(), out ret);
+            CreditGrid.DataSource = giftTable = ds == null ? null : ds.Tables[0];
+            new General().ResultFunc(ret);
+        }
+
+        private void GiftPay_btn_Click(object sender, EventArgs e)
+        {
+            General objG = new General();
+            objG.ResultFunc(new Credit().payInvoiceByGiftCreditAndAddInvoiceByDetail(InvoiceNo_txt.Text, "",
+                Credit.TableToXml(Edited(giftTable)), personId, GiftCardTxt.Text.Trim(), AmountTxt.Text, "0", "0",
+                UsedAmount(giftTable), AmountTxt.Text, null, objG.GetToken(), objG.GetTime(), objG.GetPersianDate()));
+        }
+
+        private void Return_btn_Click(object sender, EventArgs e)
+        {
+            General objG = new General();
+            string ret = new Credit().InsertRejectInvoice(InvoiceNo_txt.Text, objG.GetPersianDate(), objG.GetTime(),
+                AmountTxt.Text, Convert.ToString(BranchCmb.SelectedValue), personId, CardMaskTxt.Text.Trim(),
+                ReferenceInvoiceTxt.Text);
+            // "0■" carries the cash to pay back: 0■message■title.
+            if (ret.StartsWith("0■"))
+                objG.ShowMsgFunc(ret.Split('■')[2], ret.Split('■')[1]);
+            else
+                objG.ResultFunc(ret);
+        }
+
+        /// <summary>
+        /// Commits the cashier's last edit in the grid to the table it shows.
+        /// </summary>
+        private DataTable Edited(DataTable table)
+        {
+            if (table != null)
+                BindingContext[table].EndCurrentEdit();
+            return table;
+        }
+
+        private static string UsedAmount(DataTable table)
+        {
+            double sum = 0;
+            if (table != null)
+                foreach (DataRow row in table.Rows)
+                    if (row["usedAmount"].ToString() != "")
+                        sum += Convert.ToDouble(row["usedAmount"]);
+            return sum.ToString();
         }
 
         private void SaveCustomer_btn_Click(object sender, EventArgs e)
@@ -127,6 +218,7 @@ namespace SoftPosNoRel
             BirthDateTxt.Text = "";
             SexCmb.SelectedIndex = -1;
             InvitationCode_txt.Text = "";
+            CreditGrid.DataSource = creditTable = null;
         }
 
         private void Setting_btn_Click(object sender, EventArgs e)
@@ -176,6 +268,20 @@ namespace SoftPosNoRel
             this.Clear_btn = new Button();
             this.InvoiceNo_lbl = new Label();
             this.InvoiceNo_txt = new TextBox();
+            this.Amount_lbl = new Label();
+            this.AmountTxt = new TextBox();
+            this.CreditGrid = new DataGridView();
+            this.GiftCard_lbl = new Label();
+            this.GiftCardTxt = new TextBox();
+            this.GiftBalance_btn = new Button();
+            this.GiftPay_btn = new Button();
+            this.ReferenceInvoice_lbl = new Label();
+            this.ReferenceInvoiceTxt = new TextBox();
+            this.Branch_lbl = new Label();
+            this.BranchCmb = new ComboBox();
+            this.SaveInvoice_btn = new Button();
+            this.Return_btn = new Button();
+            ((System.ComponentModel.ISupportInitialize)(this.CreditGrid)).BeginInit();
             this.panel1.SuspendLayout();
             this.panel2.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.PictureBox1)).BeginInit();
@@ -184,6 +290,19 @@ namespace SoftPosNoRel
             // panel1
             // 
             this.panel1.BorderStyle = BorderStyle.FixedSingle;
+            this.panel1.Controls.Add(this.Return_btn);
+            this.panel1.Controls.Add(this.SaveInvoice_btn);
+            this.panel1.Controls.Add(this.BranchCmb);
+            this.panel1.Controls.Add(this.Branch_lbl);
+            this.panel1.Controls.Add(this.ReferenceInvoiceTxt);
+            this.panel1.Controls.Add(this.ReferenceInvoice_lbl);
+            this.panel1.Controls.Add(this.GiftPay_btn);
+            this.panel1.Controls.Add(this.GiftBalance_btn);
+            this.panel1.Controls.Add(this.GiftCardTxt);
+            this.panel1.Controls.Add(this.GiftCard_lbl);
+            this.panel1.Controls.Add(this.CreditGrid);
+            this.panel1.Controls.Add(this.AmountTxt);
+            this.panel1.Controls.Add(this.Amount_lbl);
             this.panel1.Controls.Add(this.InvoiceNo_txt);
             this.panel1.Controls.Add(this.InvoiceNo_lbl);
             this.panel1.Controls.Add(this.Clear_btn);
@@ -439,6 +558,138 @@ namespace SoftPosNoRel
             this.InvoiceNo_txt.Size = new System.Drawing.Size(170, 30);
             this.InvoiceNo_txt.TabIndex = 20;
             // 
+            // Amount_lbl
+            // 
+            this.Amount_lbl.AutoSize = true;
+            this.Amount_lbl.Font = new System.Drawing.Font("B Nazanin", 12F, System.Drawing.FontStyle.Bold);
+            this.Amount_lbl.ForeColor = System.Drawing.SystemColors.ControlDarkDark;
+            this.Amount_lbl.Location = new System.Drawing.Point(300, 95);
+            this.Amount_lbl.Name = "Amount_lbl";
+            this.Amount_lbl.Text = "مبلغ فاکتور:";
+            // 
+            // AmountTxt
+            // 
+            this.AmountTxt.Font = new System.Drawing.Font("B Nazanin", 12F);
+            this.AmountTxt.Location = new System.Drawing.Point(120, 92);
+            this.AmountTxt.Name = "AmountTxt";
+            this.AmountTxt.Size = new System.Drawing.Size(170, 30);
+            this.AmountTxt.TabIndex = 21;
+            // 
+            // CreditGrid
+            // 
+            this.CreditGrid.AllowUserToAddRows = false;
+            this.CreditGrid.AllowUserToDeleteRows = false;
+            this.CreditGrid.Location = new System.Drawing.Point(20, 130);
+            this.CreditGrid.Name = "CreditGrid";
+            this.CreditGrid.Size = new System.Drawing.Size(400, 150);
+            this.CreditGrid.TabIndex = 22;
+            // 
+            // GiftCard_lbl
+            // 
+            this.GiftCard_lbl.AutoSize = true;
+            this.GiftCard_lbl.Font = new System.Drawing.Font("B Nazanin", 12F, System.Drawing.FontStyle.Bold);
+            this.GiftCard_lbl.ForeColor = System.Drawing.SystemColors.ControlDarkDark;
+            this.GiftCard_lbl.Location = new System.Drawing.Point(300, 293);
+            this.GiftCard_lbl.Name = "GiftCard_lbl";
+            this.GiftCard_lbl.Text = "کارت هدیه:";
+            // 
+            // GiftCardTxt
+            // 
+            this.GiftCardTxt.Font = new System.Drawing.Font("B Nazanin", 12F);
+            this.GiftCardTxt.Location = new System.Drawing.Point(120, 290);
+            this.GiftCardTxt.Name = "GiftCardTxt";
+            this.GiftCardTxt.Size = new System.Drawing.Size(170, 30);
+            this.GiftCardTxt.TabIndex = 23;
+            // 
+            // GiftBalance_btn
+            // 
+            this.GiftBalance_btn.BackColor = System.Drawing.Color.FromArgb(192, 0, 0);
+            this.GiftBalance_btn.FlatStyle = FlatStyle.Popup;
+            this.GiftBalance_btn.Font = new System.Drawing.Font("B Nazanin", 11F, System.Drawing.FontStyle.Bold);
+            this.GiftBalance_btn.ForeColor = System.Drawing.SystemColors.ButtonHighlight;
+            this.GiftBalance_btn.Location = new System.Drawing.Point(160, 325);
+            this.GiftBalance_btn.Name = "GiftBalance_btn";
+            this.GiftBalance_btn.Size = new System.Drawing.Size(130, 35);
+            this.GiftBalance_btn.TabIndex = 24;
+            this.GiftBalance_btn.Text = "مانده کارت هدیه";
+            this.GiftBalance_btn.UseVisualStyleBackColor = false;
+            this.GiftBalance_btn.Click += new EventHandler(this.GiftBalance_btn_Click);
+            // 
+            // GiftPay_btn
+            // 
+            this.GiftPay_btn.BackColor = System.Drawing.Color.FromArgb(192, 0, 0);
+            this.GiftPay_btn.FlatStyle = FlatStyle.Popup;
+            this.GiftPay_btn.Font = new System.Drawing.Font("B Nazanin", 11F, System.Drawing.FontStyle.Bold);
+            this.GiftPay_btn.ForeColor = System.Drawing.SystemColors.ButtonHighlight;
+            this.GiftPay_btn.Location = new System.Drawing.Point(20, 325);
+            this.GiftPay_btn.Name = "GiftPay_btn";
+            this.GiftPay_btn.Size = new System.Drawing.Size(130, 35);
+            this.GiftPay_btn.TabIndex = 25;
+            this.GiftPay_btn.Text = "پرداخت با کارت هدیه";
+            this.GiftPay_btn.UseVisualStyleBackColor = false;
+            this.GiftPay_btn.Click += new EventHandler(this.GiftPay_btn_Click);
+            // 
+            // ReferenceInvoice_lbl
+            // 
+            this.ReferenceInvoice_lbl.AutoSize = true;
+            this.ReferenceInvoice_lbl.Font = new System.Drawing.Font("B Nazanin", 12F, System.Drawing.FontStyle.Bold);
+            this.ReferenceInvoice_lbl.ForeColor = System.Drawing.SystemColors.ControlDarkDark;
+            this.ReferenceInvoice_lbl.Location = new System.Drawing.Point(300, 378);
+            this.ReferenceInvoice_lbl.Name = "ReferenceInvoice_lbl";
+            this.ReferenceInvoice_lbl.Text = "فاکتور مرجوعی:";
+            // 
+            // ReferenceInvoiceTxt
+            // 
+            this.ReferenceInvoiceTxt.Font = new System.Drawing.Font("B Nazanin", 12F);
+            this.ReferenceInvoiceTxt.Location = new System.Drawing.Point(120, 375);
+            this.ReferenceInvoiceTxt.Name = "ReferenceInvoiceTxt";
+            this.ReferenceInvoiceTxt.Size = new System.Drawing.Size(170, 30);
+            this.ReferenceInvoiceTxt.TabIndex = 26;
+            // 
+            // Branch_lbl
+            // 
+            this.Branch_lbl.AutoSize = true;
+            this.Branch_lbl.Font = new System.Drawing.Font("B Nazanin", 12F, System.Drawing.FontStyle.Bold);
+            this.Branch_lbl.ForeColor = System.Drawing.SystemColors.ControlDarkDark;
+            this.Branch_lbl.Location = new System.Drawing.Point(300, 413);
+            this.Branch_lbl.Name = "Branch_lbl";
+            this.Branch_lbl.Text = "شعبه:";
+            // 
+            // BranchCmb
+            // 
+            this.BranchCmb.Font = new System.Drawing.Font("B Nazanin", 12F);
+            this.BranchCmb.Location = new System.Drawing.Point(120, 410);
+            this.BranchCmb.Name = "BranchCmb";
+            this.BranchCmb.Size = new System.Drawing.Size(170, 30);
+            this.BranchCmb.TabIndex = 27;
+            this.BranchCmb.DropDownStyle = ComboBoxStyle.DropDownList;
+            // 
+            // SaveInvoice_btn
+            // 
+            this.SaveInvoice_btn.BackColor = System.Drawing.Color.White;
+            this.SaveInvoice_btn.BackgroundImage = Properties.Resources.Factors;
+            this.SaveInvoice_btn.BackgroundImageLayout = ImageLayout.Center;
+            this.SaveInvoice_btn.FlatStyle = FlatStyle.Flat;
+            this.SaveInvoice_btn.Location = new System.Drawing.Point(375, 455);
+            this.SaveInvoice_btn.Name = "SaveInvoice_btn";
+            this.SaveInvoice_btn.Size = new System.Drawing.Size(45, 45);
+            this.SaveInvoice_btn.TabIndex = 28;
+            this.SaveInvoice_btn.UseVisualStyleBackColor = false;
+            this.SaveInvoice_btn.Click += new EventHandler(this.SaveInvoice_btn_Click);
+            // 
+            // Return_btn
+            // 
+            this.Return_btn.BackColor = System.Drawing.Color.White;
+            this.Return_btn.BackgroundImage = Properties.Resources.Easy_Returns_45;
+            this.Return_btn.BackgroundImageLayout = ImageLayout.Center;
+            this.Return_btn.FlatStyle = FlatStyle.Flat;
+            this.Return_btn.Location = new System.Drawing.Point(325, 455);
+            this.Return_btn.Name = "Return_btn";
+            this.Return_btn.Size = new System.Drawing.Size(45, 45);
+            this.Return_btn.TabIndex = 29;
+            this.Return_btn.UseVisualStyleBackColor = false;
+            this.Return_btn.Click += new EventHandler(this.Return_btn_Click);
+            // 
             // SoftPosForm
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
@@ -455,6 +706,7 @@ namespace SoftPosNoRel
             this.panel1.PerformLayout();
             this.panel2.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.PictureBox1)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.CreditGrid)).EndInit();
             this.ResumeLayout(false);
         }
     }

@@ -20,19 +20,7 @@ namespace SoftPosNoRel.Classes
             DataTable dtDetailes = null;
             try
             {
-                #region tableToXml
-                // With no credit rows xmlcredit stays empty and is sent as an empty string.
-                if (dtCredit != null && dtCredit.Rows.Count > 0)
-                {
-                    using (StringWriter writer = new StringWriter())
-                    {
-                        dtCredit.WriteXml(writer);
-                        // WriteXml names the root DocumentElement. It is renamed to vector and
-                        // line breaks are dropped, so the payload is a single line.
-                        xmlcredit = writer.ToString().Replace("DocumentElement", "vector").Replace(System.Environment.NewLine, "");
-                    }
-                }
-                #endregion
+                xmlcredit = TableToXml(dtCredit);
                 dtDetailes = null;
                 General objG = new General();
                 // When the server is judged unreachable, the invoice goes straight to the offline
@@ -76,6 +64,28 @@ namespace SoftPosNoRel.Classes
                 return "-1■" + ex.Message + "■خطا";
             }
 
+        }
+
+        /// <summary>
+        /// The credit or gift rows as the service reads them in creditDetail.
+        /// </summary>
+        internal static string TableToXml(DataTable dtCredit)
+        {
+            string xmlcredit = "";
+            #region tableToXml
+            // With no credit rows xmlcredit stays empty and is sent as an empty string.
+            if (dtCredit != null && dtCredit.Rows.Count > 0)
+            {
+                using (StringWriter writer = new StringWriter())
+                {
+                    dtCredit.WriteXml(writer);
+                    // WriteXml names the root DocumentElement. It is renamed to vector and
+                    // line breaks are dropped, so the payload is a single line.
+                    xmlcredit = writer.ToString().Replace("DocumentElement", "vector").Replace(System.Environment.NewLine, "");
+                }
+            }
+            #endregion
+            return xmlcredit;
         }
 
         /// <summary>
