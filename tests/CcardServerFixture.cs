@@ -17,8 +17,7 @@ namespace SoftPosNoRel.Tests
     public class CcardServerFixture : IDisposable
     {
         internal static string BaseDir = AppDomain.CurrentDomain.BaseDirectory;
-        internal readonly int Port;
-        private Process server;
+        private readonly Process server;
 
         public CcardServerFixture()
         {
@@ -29,16 +28,11 @@ namespace SoftPosNoRel.Tests
                 var setup = (AppDomainSetup)typeof(AppDomain).GetProperty("SetupInformationNoCopy", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(AppDomain.CurrentDomain);
                 setup.ApplicationBase = BaseDir = BaseDir + Path.DirectorySeparatorChar;
             }
-            Port = new Uri(XDocument.Load(Path.Combine(BaseDir, "Config.xml")).Descendants("ServiceBase").First().Value).Port;
-            Start();
-        }
-
-        internal void Start()
-        {
+            int port = new Uri(XDocument.Load(Path.Combine(BaseDir, "Config.xml")).Descendants("ServiceBase").First().Value).Port;
             string dir = BaseDir;
             while (!File.Exists(Path.Combine(dir, "stubs", "ccard_server.py")))
                 dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar));
-            server = Process.Start(new ProcessStartInfo("python3", "\"" + Path.Combine(dir, "stubs", "ccard_server.py") + "\" " + Port)
+            server = Process.Start(new ProcessStartInfo("python3", "\"" + Path.Combine(dir, "stubs", "ccard_server.py") + "\" " + port)
             {
                 UseShellExecute = false,
                 RedirectStandardOutput = true
@@ -47,7 +41,7 @@ namespace SoftPosNoRel.Tests
             {
                 try
                 {
-                    using (new TcpClient("127.0.0.1", Port))
+                    using (new TcpClient("127.0.0.1", port))
                         return;
                 }
                 catch (SocketException)
