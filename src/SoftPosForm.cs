@@ -146,8 +146,9 @@ namespace SoftPosNoRel
                 AmountTxt.Text, Convert.ToString(BranchCmb.SelectedValue), personId, CardMaskTxt.Text.Trim(),
                 ReferenceInvoiceTxt.Text);
             // "0■" carries the cash to pay back: 0■message■title.
-            if (ret.StartsWith("0■"))
-                objG.ShowMsgFunc(ret.Split('■')[2], ret.Split('■')[1]);
+            string[] parts = ret.Split('■');
+            if (parts[0] == "0")
+                objG.ShowMsgFunc(parts[2], parts[1]);
             else
                 objG.ResultFunc(ret);
         }
