@@ -81,7 +81,7 @@ namespace SoftPosNoRel
                 invCode = 1;
             }
             PublicVariable.UpdateSettingXmlPublicVariable(ccard,invCode,AutoInv);
-            Hide();
+            Close();
         }
 
         private void Ccardchk_CheckedChanged(object sender, EventArgs e)

@@ -58,6 +58,18 @@ namespace SoftPosNoRel.Tests
             Assert.Equal("0", config.Descendants("CCardShow").First().Value);
             Assert.Equal("0", config.Descendants("RefInvitedCodeShow").First().Value);
             Assert.Equal("1", config.Descendants("AutoInvoiceNo").First().Value);
+            Assert.True(window.Enabled, "closing the settings enables the window again");
+
+            // The same dialog opens a second time, and closing it again enables the window.
+            SettingForm again = null;
+            Dialogs.Answer(() => window.Setting_btn.PerformClick(), form =>
+            {
+                again = (SettingForm)form;
+                again.CloseBtn.PerformClick();
+            });
+            Assert.Same(shown, again);
+            Assert.False(again.Visible);
+            Assert.True(window.Enabled, "closing the settings a second time enables the window");
             // Under Mono a closed form stays in Application.OpenForms until it is disposed.
             window.Dispose();
             Assert.Null(System.Windows.Forms.Application.OpenForms["SoftPosForm"]);
