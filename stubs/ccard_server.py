@@ -136,7 +136,10 @@ def find_by_mobile(req):
 
 def assign_card(req):
     card = req.get("ccardNumber")
-    if any(p["ccardNumber"] == card for p in persons.values()):
+    held = {p["ccardNumber"] for p in persons.values()}
+    if not card:  # none given: the server issues a number that no person holds
+        card = next(str(n) for n in range(6 * 10 ** 15 + 1, 10 ** 16) if str(n) not in held)
+    if card in held:
         return fail("DUPLICATE", "ccard is assigned already")
     person_id = next_id("person")
     password = "%06d" % random.randint(0, 999999)

@@ -89,6 +89,28 @@ namespace SoftPosNoRel.Tests
         }
 
         [Fact]
+        public void WithTheCardFieldHiddenCustomersAreRegisteredAndFoundByMobile()
+        {
+            var window = SettingFormTests.OpenWindow();
+            window.settingForm.Ccardchk.Checked = false;
+            Assert.False(window.CardMaskTxt.Visible);
+            var issued = new System.Collections.Generic.List<string>();
+            foreach (string mobile in new[] { Unique("096"), Unique("096") })
+            {
+                string id = Register(window, "", mobile);
+                window.Clear_btn.PerformClick();
+                window.MobileTxt.Text = mobile;
+                Assert.Empty(Click(window.Search_btn));
+                Assert.Equal(id, window.personId);
+                Assert.Equal("رضایی", window.LastNameTxt.Text);
+                Assert.NotEqual("", window.CardMaskTxt.Text);
+                Assert.DoesNotContain(window.CardMaskTxt.Text, issued);
+                issued.Add(window.CardMaskTxt.Text);
+            }
+            window.Dispose();
+        }
+
+        [Fact]
         public void SecondRegistrationOnSameMobileIsRefusedAndSendsNothing()
         {
             var window = SettingFormTests.OpenWindow();
