@@ -164,7 +164,8 @@ def update_person(req):
     if person is None:
         return fail("IS_NULL", "person not found")
     for key in ("ccardNumber", "mobileNumber", "firstName", "lastName", "sex", "birthDate"):
-        person[key] = req.get(key, "")
+        if req.get(key) or key != "ccardNumber":  # no card number given: the person keeps the card held
+            person[key] = req.get(key, "")
     return ok(person["personId"])
 
 

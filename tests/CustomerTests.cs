@@ -98,10 +98,13 @@ namespace SoftPosNoRel.Tests
             foreach (string mobile in new[] { Unique("096"), Unique("096") })
             {
                 string id = Register(window, "", mobile);
+                window.FirstNameTxt.Text = "کیان";
+                Assert.Empty(Click(window.SaveCustomer_btn));
                 window.Clear_btn.PerformClick();
                 window.MobileTxt.Text = mobile;
                 Assert.Empty(Click(window.Search_btn));
                 Assert.Equal(id, window.personId);
+                Assert.Equal("کیان", window.FirstNameTxt.Text);
                 Assert.Equal("رضایی", window.LastNameTxt.Text);
                 Assert.NotEqual("", window.CardMaskTxt.Text);
                 Assert.DoesNotContain(window.CardMaskTxt.Text, issued);
