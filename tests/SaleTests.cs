@@ -1,6 +1,9 @@
+using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
 using System.Xml.Linq;
 using SoftPosNoRel.Classes;
 using Xunit;
@@ -33,6 +36,16 @@ namespace SoftPosNoRel.Tests
             Assert.Empty(CustomerTests.FindByCard(window, card));
             Assert.Equal(new[] { "100" }, Credit(window));
             return window;
+        }
+
+        /// <summary>Replies of a server that is up and holds no transaction of the number asked.</summary>
+        private static Dictionary<string, string> PingAndDuplicateCheck()
+        {
+            return new Dictionary<string, string>
+            {
+                { "/security/ping", "{\"done\":true,\"result\":\"pong\"}" },
+                { "/vwEventTransactionService/findDuplicateTransaction", "{\"done\":true,\"resultCountAll\":0}" }
+            };
         }
 
         [Fact]
@@ -119,6 +132,36 @@ namespace SoftPosNoRel.Tests
             Assert.Equal("مرجوع فاکتور", shown[0]);
             Assert.Contains("invoice not found", shown[1]);
             window.Dispose();
+
+            // An organization without child branches: the window opens with no branch to choose.
+            // A return that loses the connection while it is posted is reported as offline.
+            string serviceBase = PublicVariable.ServiceBase;
+            var errors = new List<System.Exception>();
+            ThreadExceptionEventHandler onError = (s, e) => errors.Add(e.Exception);
+            var replies = PingAndDuplicateCheck();
+            replies["/organization/findAllOrganizationChilds"] = "{\"done\":true,\"result\":\"<vector></vector>\"}";
+            using (var partial = new PartialServer(replies))
+            {
+                try
+                {
+                    PublicVariable.ServiceBase = partial.Url;
+                    Application.ThreadException += onError;
+                    window = new SoftPosForm();
+                    window.Show();
+                    window.InvoiceNo_txt.Text = CustomerTests.Unique("R");
+                    window.ReferenceInvoiceTxt.Text = sale;
+                    shown = Assert.Single(CustomerTests.Click(window.Return_btn));
+                }
+                finally
+                {
+                    Application.ThreadException -= onError;
+                    PublicVariable.ServiceBase = serviceBase;
+                }
+            }
+            Assert.Empty(errors);
+            Assert.Equal("آفلاین", shown[0]);
+            Assert.Null(window.BranchCmb.DataSource);
+            window.Dispose();
         }
 
         [Fact]
@@ -154,6 +197,25 @@ namespace SoftPosNoRel.Tests
             Assert.Empty(CustomerTests.FindByCard(window, card));
             Assert.Equal(new[] { "46", "60" }, Credit(window));
             Assert.Equal(new[] { "ثبت فاکتور", "فاکتور قبلا ثبت شده است" }, Assert.Single(Sell(window, invoiceNo, "500")));
+
+            // The server answers the ping, then drops the connection while credit is charged, and
+            // next time while the invoice is posted after the charge: both sales are queued.
+            File.Delete(CustomerTests.OfflineFile);
+            var replies = PingAndDuplicateCheck();
+            for (int i = 0; i < 2; i++)
+            {
+                using (var partial = new PartialServer(replies))
+                {
+                    PublicVariable.ServiceBase = partial.Url;
+                    window.CreditGrid.Rows[0].Cells["usedAmount"].Value = "10";
+                    var shown = Sell(window, CustomerTests.Unique("F"), "200");
+                    PublicVariable.ServiceBase = serviceBase;
+                    Assert.Contains("سیستم آفلاین است", Assert.Single(shown)[1]);
+                }
+                replies["/reward/payInvoiceByCredit"] = "{\"done\":true,\"result\":10}";
+            }
+            Assert.Equal(new[] { "CC", "F", "CC", "F" }, XDocument.Load(CustomerTests.OfflineFile).Root.Elements().Select(x => x.Name.LocalName));
+            File.Delete(CustomerTests.OfflineFile);
             window.Dispose();
         }
     }

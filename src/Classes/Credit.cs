@@ -170,7 +170,7 @@ namespace SoftPosNoRel.Classes
                     return ret;
 
             }
-            catch (Exception e)
+            catch (Exception e) when (!(e is System.Net.WebException))
             {
                 return "-1■" + e.Message + "■خطا";
             }
@@ -189,7 +189,7 @@ namespace SoftPosNoRel.Classes
                 tk, eventAmount, dtDetailes, invoiceType, sourceDbReferenceId, issueTime, issueDate);
                 return new General().CallRestInvoice(data, invoiceType, invoiceId);
             }
-            catch (Exception e)
+            catch (Exception e) when (!(e is System.Net.WebException))
             {
                 return "-1■" + e.Message + "■خطا";
             }
@@ -221,7 +221,7 @@ namespace SoftPosNoRel.Classes
                            (serviceResult.errorDesc == null ? "" : serviceResult.errorDesc) + " " +
                            (serviceResult.errorTrace == null ? "" : serviceResult.errorTrace) + "■مرجوع فاکتور";
             }
-            catch (Exception e)
+            catch (Exception e) when (!(e is System.Net.WebException))
             {
                 return "-1■" + e.Message + "■خطا";
             }

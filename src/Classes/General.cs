@@ -596,7 +596,7 @@ namespace SoftPosNoRel.Classes
         }
         /// <summary>
         /// This returns the first table parsed from the service's XML result. It returns null when
-        /// the call is not done, the result is null, or the table has no rows.
+        /// the call is not done, the result is null, or the result holds no table or no rows.
         /// </summary>
         internal DataTable FindOrganizationChild()
         {
@@ -613,7 +613,7 @@ namespace SoftPosNoRel.Classes
                     StringReader theReader = new StringReader(result.result.ToString());
                     DataSet TheDataSet = new DataSet();
                     TheDataSet.ReadXml(theReader);
-                    if (TheDataSet != null)
+                    if (TheDataSet.Tables.Count > 0)
                     {
                         if (TheDataSet.Tables[0].Rows.Count > 0)
                             return TheDataSet.Tables[0];
